@@ -53,11 +53,6 @@ public class BattleManager : MonoBehaviour
             playerAnim.SetBool("isAttacking", true);
             playerAttackAnim.SetBool("Attack", true);
         }
-        else
-        {
-            playerAnim.SetBool("isAttacking", false);
-            playerAttackAnim.SetBool("Attack", false);
-        }
     }
 
     void MonsterHit()

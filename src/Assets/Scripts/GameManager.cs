@@ -163,5 +163,6 @@ public class GameManager : MonoBehaviour
     }
 
     public void RunMatch() {
+        SceneManager.LoadScene(gameplayScene);
     }
 }
