@@ -29,7 +29,7 @@ public static class Editor
         try
         {
             if (words[0] == "wait")
-                for (int i = 1; i < Math.Round(float.Parse(words[1]) / 0.02f); i++)
+                for (var frames = Math.Round(float.Parse(words[1]) / 0.02f); frames > 1; frames--)
                     Frames.Step(0.02f);
             else if (words[0] == "click")
                 (GameObject.Find(words[1]) ?? throw new ArgumentException("no active object " + words[1])).SendMessage("OnMouseDown");
