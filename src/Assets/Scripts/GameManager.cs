@@ -74,7 +74,6 @@ public class GameManager : MonoBehaviour
             case GameManager.status.early:
                 BattleManager.hitSequence = 0;
                 BattleManager.perfectSequence = 0;
-                lifeValue = lifeValue;
                 break;
             case GameManager.status.good:
                 BattleManager.hitSequence++;
