@@ -64,9 +64,9 @@ namespace UnityEngine
 
         public static void Destroy(Object o, float t = 0f) => Frames.destroys.Add((o, Frames.time + t));
 
-        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
+        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
         {
-            var from = (GameObject)original;
+            var from = original as GameObject;
             var copy = new GameObject(from.name + "(Clone)") { tag = from.tag };
             copy.transform.position = position;
             copy.transform.rotation = rotation;
@@ -77,7 +77,7 @@ namespace UnityEngine
                 k.gameObject = copy;
                 copy.components.Add(k);
             }
-            return copy;
+            return copy as T;
         }
 
         public static Object FindObjectOfType(Type type) =>

@@ -49,7 +49,7 @@ public class Symbol : MonoBehaviour
     {
         spawn.Play();
         isActiveSymbol = true;
-        circle = Instantiate(cTModel.gameObject, transform.position, transform.rotation) as GameObject;
+        circle = Instantiate(cTModel.gameObject, transform.position, transform.rotation);
         circle.transform.SetParent(transform);
         circleTimer = circle.GetComponent<CircleTimer>();
         circleTimer.miss = miss;
